@@ -93,6 +93,7 @@ public class LevelChanger : MonoBehaviour {
 
 	public void unlockCurrentLevel() {
 		if(SnakeConstants.getFunPoints() < curLevelPrice()) {
+			popup_UnlockError.SetActive(true);
 		} else {
 			SnakeConstants.addFunPoints(-1*curLevelPrice());
 			SnakeConstants.addAvailableLevel(levelIds[cur]);

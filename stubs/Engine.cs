@@ -67,17 +67,15 @@ namespace UnityEngine
             Input.current = touches;
             Time.deltaTime = Time.unscaledDeltaTime = Step;
             Time.time += Step;
-            foreach (MonoBehaviour b in Running(false)) {
-                if (b.started || !Runs(b)) continue;
-                b.started = true;
-                Call(b, "Start");
-            }
+            StartNew();
             Phase("FixedUpdate");
             Phase("Update");
             float now = Time.time;
             var due = invokes.Where(i => i.at <= now).OrderBy(i => i.at).ToList();
             invokes.RemoveAll(i => i.at <= now);
             foreach (var i in due) if (!i.target.Dead) Call(i.target, i.method);
+            // Scripts enabled during this frame start before it is drawn.
+            StartNew();
             labels.Clear();
             Phase("OnGUI");
             while (toDestroy.Count > 0) {
@@ -106,6 +104,15 @@ namespace UnityEngine
         internal static void AddInvoke(MonoBehaviour target, string method, float delay)
         {
             invokes.Add((target, method, Time.time + delay));
+        }
+
+        static void StartNew()
+        {
+            foreach (MonoBehaviour b in Running(false)) {
+                if (b.started || !Runs(b)) continue;
+                b.started = true;
+                Call(b, "Start");
+            }
         }
 
         static bool Runs(MonoBehaviour b) { return b.enabled && !b.Dead && b.gameObject.activeInHierarchy; }

@@ -148,6 +148,8 @@ namespace UnityEngine
             c.gameObject = this;
             if (c is Transform t && transform != null) {
                 // A RectTransform takes the place of the plain Transform.
+                t.SetParent(transform.parent, false);
+                transform.SetParent(null, false);
                 components.Remove(transform);
                 transform = t;
             }
