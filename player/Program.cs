@@ -109,6 +109,30 @@ public static class Program
             s.AppendLine((g.name == "Text" && parent != null ? parent.name : g.name) + ": " + text);
         }
         foreach (string label in Engine.Labels) s.AppendLine("GUI: " + label);
+        GameObject floor = GameObject.Find("PartyFloor");
+        if (floor != null) Floor(floor.GetComponent<PartyFloor>(), s);
         return s.ToString().TrimEnd();
+    }
+
+    // The floor, top row first: '#' wall, '.' free, '+' a dancer to pick up (M magnet, S summoner,
+    // C caller), '@' the head, 'o' the rest of the line.
+    static void Floor(PartyFloor floor, StringBuilder s)
+    {
+        int width = floor.getWidth(), height = floor.getHeight();
+        var grid = Enumerable.Range(0, height).Select(_ => Enumerable.Repeat('.', width).ToArray()).ToArray();
+        void Put(Vector3 p, char c)
+        {
+            int x = (int)Math.Round(p.x), y = (int)Math.Round(p.y);
+            if (x >= 0 && x < width && y >= 0 && y < height) grid[y][x] = c;
+        }
+        foreach (FloorCell cell in Engine.Objects.Select(g => g.GetComponent<FloorCell>()).Where(c => c != null)) {
+            if (cell.wall) Put(cell.transform.position, '#');
+            if (cell.loot == null) continue;
+            SnakeElement loot = cell.loot.GetComponent<SnakeElement>();
+            Put(cell.transform.position, loot.magnetTime > 0 ? 'M' : loot.summonCount > 0 ? 'S' : loot.callRate > 0 ? 'C' : '+');
+        }
+        State line = GameObject.Find("Snake").GetComponent<State>();
+        foreach (GameObject dancer in line.elements) if (dancer != null) Put(dancer.transform.position, dancer == line.head ? '@' : 'o');
+        for (int y = height - 1; y >= 0; y--) s.AppendLine(new string(grid[y]));
     }
 }

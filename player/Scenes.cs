@@ -2,6 +2,7 @@
 // fields that the scripts look up or use, with the buttons wired as their onClick lists would be.
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.PostProcessing;
@@ -92,8 +93,119 @@ public static class Scenes
         light.colorB = new Color(0.3f, 0.4f, 0.9f);
     }
 
+    // The floor comes from Maps/ID.txt: one line a row, the top row first, '#' a wall.
     static void Level(string id)
     {
+        string map = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Maps", id + ".txt"));
+        string[] rows = map.Split('\n', StringSplitOptions.RemoveEmptyEntries);
+        ExitOnEscape();
+
+        var state = Add<State>("Snake");
+        state.speed = 3;
+        state.startDirection = InputStacking.Direction.UP;
+        GameObject floatingText = Engine.Prefab(Add<FloatingText>("FloatingText").gameObject);
+        floatingText.AddComponent<TextMesh>();
+        state.girlPrefab = Dancer("Girl", new Color(1f, 0.4f, 0.7f), floatingText).gameObject;
+        state.head = state.createSnakeElement(2, 2, state.startDirection);
+        state.tail = state.createSnakeElement(2, 1, state.startDirection);
+
+        var floor = Add<PartyFloor>("PartyFloor");
+        var cell = Add<FloorCell>("Cell");
+        cell.gameObject.AddComponent<ToLightUp>();
+        cell.gameObject.AddComponent<SpriteRenderer>();
+        Set(floor, "map", new TextAsset(map), "width", rows[0].Length, "cellPrefab", Engine.Prefab(cell.gameObject),
+            "snakeState", state, "worldCamera", Add<Camera>("Camera").gameObject, "floorGammaA", 0.55f, "floorGammaB", 0.95f);
+        floor.height = rows.Length;
+
+        var headLight = Add<HeadLight>("HeadLight");
+        headLight.gameObject.AddComponent<Light>().intensity = 2;
+        Add<Follow>("Spot").toFollow = headLight.gameObject;
+
+        var music = Add<AudioSource>("Spawner");
+        music.Play();
+        var spawner = music.gameObject.AddComponent<Spawner>();
+        spawner.effectPrefab = EffectPrefab();
+        spawner.commonLootPrefab = Dancer("Dancer", new Color(0.4f, 0.9f, 1f), floatingText).gameObject;
+        SnakeElement magnet = Dancer("Magnet", new Color(0.3f, 0.5f, 1f), floatingText);
+        magnet.magnetTime = 8;
+        spawner.magnetLootPrefab = magnet.gameObject;
+        SnakeElement summoner = Dancer("Summoner", new Color(0.7f, 0.3f, 1f), floatingText);
+        summoner.summonCount = 3;
+        spawner.summonerLootPrefab = summoner.gameObject;
+        SnakeElement caller = Dancer("Caller", new Color(1f, 0.6f, 0.2f), floatingText);
+        caller.callRate = 3;
+        spawner.callerLootPrefab = caller.gameObject;
+
+        var move = Add<MoveSnake>("Level");
+        move.gameObject.AddComponent<AudioSource>();
+        var adv = move.gameObject.AddComponent<AdvShower>();
+        adv.level = move.gameObject;
+        adv.music = music;
+        move.spawner = spawner;
+        move.snakeColor = new Color(1f, 0.5f, 0.8f);
+        Add<InputStacking>("InputStack").moveSnake = move;
+
+        var lose = Panel("LosePanel", false);
+        Label("LoseText", lose, "you_lost");
+        Button("Restart", lose, "restart", floor.cleanUp, state.restart, spawner.restart, music.Play, () => lose.SetActive(false));
+        Button("Menu", lose, "menu", lose.AddComponent<MenuChanger>().goLevelPickingMenu);
+        Set(move, "respawnPanel", RespawnPanel("RespawnPanel", "Watch", adv.showRewardedForRespawn, move),
+            "loosePanel", lose, "eatEffectPrefab", spawner.effectPrefab);
+        move.noAdsrespawnPanel = RespawnPanel("NoAdsPanel", "Respawn", adv.respawn, move);
+
+        var tutorial = Add<TutorialStarter>("TutorialStarter");
+        tutorial.snakeState = state;
+        tutorial.tutorialObject = Panel("Tutorial", false);
+        Label("TutorialText", tutorial.tutorialObject, "tutorial");
+        Button("Play", tutorial.tutorialObject, "play", state.restart, () => tutorial.tutorialObject.SetActive(false));
+
+        Label("Score").gameObject.AddComponent<ScoreLableUpdate>();
+        Label("ScorePerSec").gameObject.AddComponent<ScorePerSecUpdater>();
+        Label("Length").gameObject.AddComponent<SnakeLengthUIUpdater>();
+        var friends = Add<FriendsPanelUpdater>("FriendsPanel");
+        friends.snakeState = state;
+        friends.spawner = spawner;
+        friends.magnetFriendsCur = Label("MagnetsComing", friends.gameObject);
+        friends.magnetFriendsMax = Label("MagnetsBought", friends.gameObject);
+        friends.summonerFriendsCur = Label("SummonersComing", friends.gameObject);
+        friends.summonerFriendsMax = Label("SummonersBought", friends.gameObject);
+        friends.callerFriendsCur = Label("CallersComing", friends.gameObject);
+        friends.callerFriendsMax = Label("CallersBought", friends.gameObject);
+        Add<FPSDisplay>("FPS");
+    }
+
+    // A dancer prefab, turned so that its local z is the floor's y.
+    static SnakeElement Dancer(string name, Color color, GameObject floatingText)
+    {
+        var dancer = Add<SnakeElement>(name);
+        dancer.transform.rotation = Quaternion.Euler(-90, 0, 0);
+        dancer.score = 1;
+        dancer.colorA = color;
+        dancer.textPrefab = floatingText;
+        dancer.gameObject.AddComponent<Animator>();
+        Engine.Prefab(dancer.gameObject);
+        return dancer;
+    }
+
+    // Offers a respawn for 2.8 s; the countdown's end clicks Cancel, which ends the line.
+    static GameObject RespawnPanel(string name, string button, UnityAction respawn, MoveSnake move)
+    {
+        var panel = Panel(name, false);
+        var countdown = panel.AddComponent<RespawnDownTime>();
+        countdown.progressBar = Add<Image>("Countdown", panel);
+        Label(name + "Text", panel, "respawn_question");
+        Button(button, panel, button.ToLowerInvariant(), respawn, () => panel.SetActive(false));
+        countdown.cancelButton = Button("Cancel", panel, "cancel", move.finalDie, () => panel.SetActive(false));
+        return panel;
+    }
+
+    // Sets serialized fields, private ones too, as the scene file would: name, value, name, value...
+    static void Set(object target, params object[] fields)
+    {
+        for (int i = 0; i < fields.Length; i += 2) {
+            target.GetType().GetField((string)fields[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                .SetValue(target, fields[i + 1]);
+        }
     }
 
     static void ExitOnEscape()
@@ -141,10 +253,9 @@ public static class Scenes
     }
 
     // Hidden at first; a closable one is tagged for exitOnEsc and closes on Escape.
-    static GameObject Panel(string name, bool closable, GameObject parent = null)
+    static GameObject Panel(string name, bool closable)
     {
         var panel = new GameObject(name);
-        if (parent != null) panel.transform.SetParent(parent.transform, false);
         panel.SetActive(false);
         if (!closable) return panel;
         panel.tag = "escClosable";
