@@ -111,6 +111,12 @@ public static class Program
         foreach (string label in Engine.Labels) s.AppendLine("GUI: " + label);
         GameObject floor = GameObject.Find("PartyFloor");
         if (floor != null) Floor(floor.GetComponent<PartyFloor>(), s);
+        GameObject wheel = GameObject.Find("Wheel");
+        if (wheel != null) {
+            Material material = wheel.GetComponent<ExampleWheelController>().motionVectorRenderer.material;
+            s.AppendLine("Wheel: angular velocity " + wheel.GetComponent<Rigidbody>().angularVelocity);
+            s.AppendLine(material.name + ": _MotionAmount " + material.GetFloat(Shader.PropertyToID("_MotionAmount")).ToString("0.000", CultureInfo.InvariantCulture));
+        }
         return s.ToString().TrimEnd();
     }
 

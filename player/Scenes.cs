@@ -19,6 +19,7 @@ public static class Scenes
     {
         Engine.AddScene("Menu", Menu);
         foreach (string id in Levels) Engine.AddScene(id, () => Level(id));
+        Engine.AddScene("Wheel", Wheel);
     }
 
     static void Menu()
@@ -206,6 +207,17 @@ public static class Scenes
             target.GetType().GetField((string)fields[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
                 .SetValue(target, fields[i + 1]);
         }
+    }
+
+    // The wheel example: its motion amount goes to a material that a MaterialFactory makes.
+    static void Wheel()
+    {
+        var wheel = Add<ExampleWheelController>("Wheel");
+        wheel.gameObject.AddComponent<Rigidbody>();
+        wheel.acceleration = 20;
+        wheel.motionVectorRenderer = Add<Renderer>("WheelMesh", wheel.gameObject);
+        WheelMaterials = new MaterialFactory();
+        wheel.motionVectorRenderer.material = WheelMaterials.Get("Hidden/Wheel/MotionVectors");
     }
 
     static void ExitOnEscape()
