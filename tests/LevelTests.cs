@@ -26,10 +26,12 @@ public class LevelTests : GameTest
         return loot;
     }
 
-    // Eight dancers in a column up from the start cells: the next death offers a respawn.
-    static void LongLine()
+    // Eight dancers in a column up from the start cells, run into the wall: a respawn is offered.
+    static void LongLineDies()
     {
+        Play("Park");
         for (int y = 4; y < 10; y++) Loot(Spawner.commonLootPrefab, 2, y);
+        Run("wait 3.7");
     }
 
     [Fact]
@@ -162,9 +164,7 @@ public class LevelTests : GameTest
     [Fact]
     public void AFinishedAdTakesFiveOffTheFrontAndTheLineGoesOnUntilItsSecondDeath()
     {
-        Play("Park");
-        LongLine();
-        Run("wait 3.7");
+        LongLineDies();
         Assert.Contains("RespawnPanelText: Dance on?", Show());
         int length = Line.elements.Count;
         Run("click Watch");
@@ -188,9 +188,8 @@ public class LevelTests : GameTest
     [InlineData("wait 3", "wait 0.1")]
     public void ASkippedOrFailedAdCancelOrTheCountdownEndTheLine(string first, string then)
     {
-        Play("Park");
-        LongLine();
-        Run("wait 3.7", first, then);
+        LongLineDies();
+        Run(first, then);
         Assert.Contains("LoseText: The party is over", Show());
         Assert.DoesNotContain("RespawnPanelText", Show());
         Assert.True(Line.elements.Count > 7);
@@ -200,9 +199,7 @@ public class LevelTests : GameTest
     public void WithNoAdsBoughtTheLineRespawnsWithoutAnAd()
     {
         SnakeConstants.unlockNoAds();
-        Play("Park");
-        LongLine();
-        Run("wait 3.7");
+        LongLineDies();
         Assert.DoesNotContain("RespawnPanelText", Show());
         int length = Line.elements.Count;
         Run("click Respawn");
