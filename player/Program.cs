@@ -138,7 +138,8 @@ public static class Program
             Put(cell.transform.position, loot.magnetTime > 0 ? 'M' : loot.summonCount > 0 ? 'S' : loot.callRate > 0 ? 'C' : '+');
         }
         State line = GameObject.Find("Snake").GetComponent<State>();
-        foreach (GameObject dancer in line.elements) if (dancer != null) Put(dancer.transform.position, dancer == line.head ? '@' : 'o');
+        foreach (GameObject dancer in line.elements) if (dancer != null && dancer != line.head) Put(dancer.transform.position, 'o');
+        Put(line.head.transform.position, '@');
         for (int y = height - 1; y >= 0; y--) s.AppendLine(new string(grid[y]));
     }
 }

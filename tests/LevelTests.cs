@@ -72,10 +72,11 @@ public class LevelTests : GameTest
     {
         Play("Space");
         GameObject dancer = Loot(Spawner.commonLootPrefab, 2, 4);
-        Run("wait 1");
+        Run("wait 0.7");
         Assert.Contains(dancer, Line.elements);
         Assert.Equal(Line.elements.Count.ToString(), Find<UnityEngine.UI.Text>("Length").text);
         Assert.DoesNotContain(dancer, Floor.getLootList());
+        Assert.Contains("@", Show());
 
         Run("press right", "wait 1", "press down", "wait 1", "press left", "wait 1", "press up", "wait 1.4");
         Assert.True(Line.score >= 1);
