@@ -134,6 +134,7 @@ public class MoveSnake : MonoBehaviour {
 			Destroy(arrivingElem);
 		}
 		arriving.Clear();
+		CancelInvoke("calledArrive");
 
 		foreach(GameObject q in toGrowQueue) {
 			Destroy(q);
@@ -269,6 +270,7 @@ public class MoveSnake : MonoBehaviour {
 			Destroy(arrivingElem);
 		}
 		arriving.Clear();
+		CancelInvoke("calledArrive");
 
 		foreach(GameObject q in toGrowQueue) {
 			Destroy(q);

@@ -106,6 +106,11 @@ namespace UnityEngine
             invokes.Add((target, method, Time.time + delay));
         }
 
+        internal static void CancelInvoke(MonoBehaviour target, string method)
+        {
+            invokes.RemoveAll(i => i.target == target && i.method == method);
+        }
+
         static void StartNew()
         {
             foreach (MonoBehaviour b in Running(false)) {

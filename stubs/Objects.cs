@@ -180,6 +180,7 @@ namespace UnityEngine
         internal bool started;
 
         public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
+        public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
     }
 
     public class Transform : Component

@@ -128,6 +128,15 @@ public class LevelTests : GameTest
         Run("wait 2");
         Assert.Contains(far, Line.elements);
 
+        // The line dies while the called dancer is on its way: it does not arrive.
+        Play("Space");
+        Loot(Spawner.commonLootPrefab, 8, 12);
+        Loot(Spawner.callerLootPrefab, 2, 4);
+        int errors = Engine.Errors;
+        Run("wait 0.7", "press left", "wait 2");
+        Assert.True(Line.stoped);
+        Assert.Equal(errors, Engine.Errors);
+
         Play("Space");
         GameObject near = Loot(Spawner.commonLootPrefab, 4, 5);
         far = Loot(Spawner.commonLootPrefab, 8, 12);
