@@ -27,7 +27,6 @@ public class ToLightUp : MonoBehaviour {
 		if (blinking) {
 			updateBlinking();
 		}
-		currentTime += Time.deltaTime;
 	}
 
 	public void lightUp (Color c) {

@@ -280,6 +280,13 @@ public class LevelTests : GameTest
         Run("wait 1");
         Assert.NotEqual(resting, corner.color);
         Assert.All(effects, e => Assert.True(e == null));
+
+        Floor.lightCell(8, 12, new Color(1, 1, 1));
+        cell = Floor.getCell(8, 12).GetComponent<Renderer>().material;
+        Run("wait 0.6");
+        lit = cell.color;
+        Run("wait 0.3");
+        Assert.NotEqual(lit, cell.color); // still fading after half its time
         Assert.Equal(0, Engine.Errors);
     }
 }
