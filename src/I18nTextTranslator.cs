@@ -39,7 +39,8 @@ public class I18nTextTranslator : MonoBehaviour
 
             textObject.font = I18n.font;
 
-            // Start subscribes itself, so the text and font refresh when the language changes.
+            // Start subscribes itself once, so the text and font refresh when the language changes.
+            I18n.languageChangedEvent.RemoveListener(Start);
             I18n.languageChangedEvent.AddListener(Start);
         }
        
@@ -50,6 +51,10 @@ public class I18nTextTranslator : MonoBehaviour
     // Update is called once per frame
     void Update() {
 
+    }
+
+    void OnDestroy() {
+        I18n.languageChangedEvent.RemoveListener(Start);
     }
 
 

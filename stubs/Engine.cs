@@ -42,7 +42,10 @@ namespace UnityEngine
                 Debug.LogError("Scene '" + name + "' couldn't be loaded");
                 return;
             }
-            foreach (GameObject go in scene) go.destroyed = true;
+            foreach (GameObject go in scene) {
+                foreach (Component c in go.components.ToList()) Destroyed(c);
+                go.destroyed = true;
+            }
             scene.Clear();
             invokes.Clear();
             toDestroy.Clear();
@@ -150,12 +153,20 @@ namespace UnityEngine
         {
             if (o is GameObject go) {
                 foreach (Transform child in go.transform.children.ToList()) Kill(child.gameObject);
+                foreach (Component c in go.components.ToList()) Destroyed(c);
                 go.transform.SetParent(null, false);
                 scene.Remove(go);
             } else if (o is Component c) {
+                Destroyed(c);
                 c.gameObject.components.Remove(c);
             }
             o.destroyed = true;
+        }
+
+        // A script that has started hears OnDestroy as it goes.
+        static void Destroyed(Component c)
+        {
+            if (c is MonoBehaviour b && b.started) Call(b, "OnDestroy");
         }
     }
 }

@@ -11,6 +11,7 @@ namespace UnityEngine.Events
         List<UnityAction> calls = new List<UnityAction>();
 
         public void AddListener(UnityAction call) { calls.Add(call); }
+        public void RemoveListener(UnityAction call) { calls.RemoveAll(c => c == call); }
 
         // Calls the listeners as they were when it began; one whose script is destroyed is passed over.
         public void Invoke()

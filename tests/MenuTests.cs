@@ -97,6 +97,11 @@ public class MenuTests : GameTest
         Assert.Contains("Title: Выбери вечеринку", screen);
         Assert.Contains("Start: Начать", screen);
 
+        // Switching back and forth stays quick: each text listens for the change once.
+        var watch = Stopwatch.StartNew();
+        for (int i = 0; i < 11; i++) Run("click en", "click ru");
+        Assert.InRange(watch.Elapsed.TotalSeconds, 0, 5);
+
         // The next start of the player sees the language, the points and the unlocked level.
         var start = new ProcessStartInfo("dotnet", "exec \"" + typeof(Program).Assembly.Location + "\"")
             { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
