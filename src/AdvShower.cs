@@ -47,7 +47,7 @@ public class AdvShower : MonoBehaviour
 
     private void HandleShowResult(ShowResult result)
     {
-        MoveSnake level_s = level.GetComponentInChildren<MoveSnake>();
+        MoveSnake level_s = level.GetComponentInChildren<MoveSnake>(true);
 
         switch (result)
         {
@@ -78,7 +78,7 @@ public class AdvShower : MonoBehaviour
     /// </summary>
     public void respawn()
     {
-        MoveSnake level_s = level.GetComponentInChildren<MoveSnake>();
+        MoveSnake level_s = level.GetComponentInChildren<MoveSnake>(true);
 
         // Выдаём вознаграждение и продолжаем игру
 

@@ -129,14 +129,15 @@ namespace UnityEngine
             return default(T);
         }
 
-        // The object itself whatever its state, then its active children, depth first.
-        public T GetComponentInChildren<T>()
+        // The object itself whatever its state, then its active children (all with includeInactive),
+        // depth first.
+        public T GetComponentInChildren<T>(bool includeInactive = false)
         {
             T found = GetComponent<T>();
             if (found != null) return found;
             foreach (Transform child in transform.children) {
-                if (!child.gameObject.activeSelf) continue;
-                found = child.gameObject.GetComponentInChildren<T>();
+                if (!includeInactive && !child.gameObject.activeSelf) continue;
+                found = child.gameObject.GetComponentInChildren<T>(includeInactive);
                 if (found != null) return found;
             }
             return default(T);
@@ -167,7 +168,7 @@ namespace UnityEngine
         internal override bool Dead { get { return destroyed || gameObject.Dead; } }
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-        public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
+        public T GetComponentInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentInChildren<T>(includeInactive); }
     }
 
     public class Behaviour : Component
