@@ -99,8 +99,8 @@ public class Spawner : MonoBehaviour {
 			if (attemptsCount++ > 20) {
 				return;
 			}
-			x = UnityEngine.Random.Range (0, partyFloor.getWidth() - 1);
-			y = UnityEngine.Random.Range (0, partyFloor.getHeight() - 1);
+			x = UnityEngine.Random.Range (0, partyFloor.getWidth());
+			y = UnityEngine.Random.Range (0, partyFloor.getHeight());
 			cell = partyFloor.getCell (x, y);
 		} while (cell.loot != null || cell.lastElementWasThere != null || cell.wall);
 
