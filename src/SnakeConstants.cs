@@ -52,7 +52,7 @@ public class SnakeConstants : MonoBehaviour {
 		}
 
 		string rawList = ZPlayerPrefs.GetString (AVAILABLE_LEVELS);
-		string[] split = rawList.Split (new char[]{ ',' });
+		string[] split = rawList.Split (new char[]{ ',' }, StringSplitOptions.RemoveEmptyEntries);
 		return new HashSet<string> (split);;
 	}
 

@@ -15,7 +15,7 @@ public class MenuTests : GameTest
         Program.Start("Menu");
         string screen = Show();
         Assert.Contains("LevelName: Park", screen);
-        Assert.Contains("LevelPrice: 2000", screen);
+        Assert.Contains("LevelPrice: 1500", screen);
         Assert.Contains("FunPoints: 900", screen);
         Assert.Contains("Title: Pick a party", screen);
         Assert.Equal(1, Count(screen, @"UnlockedLevel\(Clone\): 1\n"));
@@ -60,8 +60,8 @@ public class MenuTests : GameTest
         Program.Start("Menu");
         Run("click 2", "click Unlock", "wait 1");
         string screen = Show();
-        Assert.Equal(3000, SnakeConstants.getFunPoints());
-        Assert.Contains("LevelPrice: 2500", screen);
+        Assert.Equal(3500, SnakeConstants.getFunPoints());
+        Assert.Contains("LevelPrice: 2000", screen);
         Assert.DoesNotContain("Unlock: Unlock", screen);
         Assert.True(Find<Button>("Start").interactable);
         Assert.Equal(2, Count(screen, @"UnlockedLevel\(Clone\)"));
@@ -112,7 +112,7 @@ public class MenuTests : GameTest
         player.WaitForExit();
         Assert.Contains("Language: ru", next);
         Assert.Contains("LevelName: Парк", next);
-        Assert.Contains("FunPoints: 400", next);
+        Assert.Contains("FunPoints: 900", next);
         Assert.Equal(2, Count(next, @"UnlockedLevel\(Clone\)"));
     }
 
