@@ -102,11 +102,11 @@ public class ButtonsManager : MonoBehaviour
             GameObject currentButton;
             if (levelChanger.unlockedIds[matrixId])
             {
-                currentButton = (GameObject)Instantiate(unlockedButtonPrefab, superCanvas.transform, false);
+                currentButton = Instantiate(unlockedButtonPrefab, superCanvas.transform, false);
             }
             else
             {
-                currentButton = (GameObject)Instantiate(lockedButtonPrefab, superCanvas.transform, false);
+                currentButton = Instantiate(lockedButtonPrefab, superCanvas.transform, false);
             }
 
             // Выравниваем кнопку по размерам и положению. Меняем текст на кнопке в зависимости от её порядка в списке кнопок.

@@ -26,7 +26,7 @@ public class PartyFloor : MonoBehaviour {
 				break;
 			}
 			for(int i = 0; i < width; ++i) {
-				cells[i, rowNum] = (GameObject) Instantiate(cellPrefab, new Vector3(i, rowNum, 0), Quaternion.identity);
+				cells[i, rowNum] = Instantiate(cellPrefab, new Vector3(i, rowNum, 0), Quaternion.identity);
 				cells[i, rowNum].GetComponent<ToLightUp>().colorA = UnityEngine.Random.ColorHSV(floorGammaA, floorGammaB, 
 					0.8f, 0.85f, 0.55f, 0.6f);
 				if(line[i].Equals('#')) {

@@ -23,7 +23,7 @@ public class ScorePerSecUpdater : MonoBehaviour {
 				GameObject iter = snakeState.elements[i];
 				sum += iter.GetComponent<SnakeElement>().score;
 			}
-			textField.text = ((int)(sum/5)).ToString();
+			textField.text = (sum/5).ToString();
 		}
 
 	}

@@ -69,7 +69,7 @@ public class SnakeElement : MonoBehaviour {
 
 	private void scoreGain () {
 		snakeState.score += score;
-		GameObject scoreText = (GameObject)Instantiate (textPrefab, transform.position, Quaternion.identity);
+		GameObject scoreText = Instantiate (textPrefab, transform.position, Quaternion.identity);
 		scoreText.GetComponent<TextMesh> ().text = "+" + score;
 	}
 }

@@ -67,7 +67,7 @@ public class Spawner : MonoBehaviour {
 
 		// The next spawn delay grows with the loot on the floor: 4 * count / 11 seconds. For
 		// example, 5 items give about 1.8 s, 11 give 4 s, and 0 gives an immediate respawn.
-		Invoke ("SpawnLootPeriodically", (float)(CREATION_DELAY * partyFloor.getLootList().Count / 11));
+		Invoke ("SpawnLootPeriodically", CREATION_DELAY * partyFloor.getLootList().Count / 11);
 	}
 	
 	private void FriendsComing () {
@@ -85,7 +85,7 @@ public class Spawner : MonoBehaviour {
 		// timeSpent turns that into a relative delay. With n = 3, the delays are 26, 81 and 135 s
 		// (integer division).
 		float nextDelay = currentType*currentType*242  / (allFriendsCount * allFriendsCount) - timeSpent;
-		Invoke ("FriendsComing", (float)nextDelay);
+		Invoke ("FriendsComing", nextDelay);
 		timeSpent += nextDelay;
 	}
 

@@ -46,7 +46,7 @@ public class State : MonoBehaviour {
 	/// as UP.
 	/// </summary>
 	public GameObject createSnakeElement (int x, int y, InputStacking.Direction direction) {
-		GameObject newElement = (GameObject)Instantiate (girlPrefab, new Vector3(x, y, 0), girlPrefab.transform.rotation);
+		GameObject newElement = Instantiate (girlPrefab, new Vector3(x, y, 0), girlPrefab.transform.rotation);
 		var nextRoute = newElement.GetComponent<SnakeElement> ();
 		// setting target cell for element:
 		switch (direction) {
