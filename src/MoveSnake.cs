@@ -310,8 +310,7 @@ public class MoveSnake : MonoBehaviour {
 				continue;
 			}
 			int randomLootNum = UnityEngine.Random.Range(0, validLoots.Count);
-			GameObject l2 = validLoots[randomLootNum];
-			callUnit(l2);
+			callUnit(validLoots[randomLootNum]);
 			
 		}
 	}
@@ -370,7 +369,6 @@ public class MoveSnake : MonoBehaviour {
 	}
 
 	FloorCell getFloorFor(SnakeElement snakeElement) {
-		FloorCell fl = partyFloor.getCell(snakeElement.targetX, snakeElement.targetY);
-		return fl;
+		return partyFloor.getCell(snakeElement.targetX, snakeElement.targetY);
 	}
 }

@@ -54,8 +54,7 @@ public class PartyFloor : MonoBehaviour {
 	}
 
 	public FloorCell getCell(int x, int y) {
-		GameObject cell = cells[x, y];
-		return cell.GetComponent<FloorCell>();
+		return cells[x, y].GetComponent<FloorCell>();
 	}
 
 	public void cleanUp() {
@@ -68,8 +67,7 @@ public class PartyFloor : MonoBehaviour {
 					fl.loot = null;
 				}
 				fl.lastElementWasThere = null;
-				ToLightUp btlu = fl.GetComponent<ToLightUp>(); 
-				btlu.reset();
+				fl.GetComponent<ToLightUp>().reset();
 			}
 		}
 		loots.Clear();

@@ -23,8 +23,7 @@ public class PartyMachine : MonoBehaviour {
 			return;
 		}
 		SnakeConstants.addFunPoints(-999);
-		int result = girlId;
-		switch(result) {
+		switch(girlId) {
 			case 1:
 			SnakeConstants.addMagnetCount();
 			name.text = I18n.Fields["magnet"];

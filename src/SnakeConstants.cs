@@ -53,7 +53,7 @@ public class SnakeConstants : MonoBehaviour {
 
 		string rawList = ZPlayerPrefs.GetString (AVAILABLE_LEVELS);
 		string[] split = rawList.Split (new char[]{ ',' }, StringSplitOptions.RemoveEmptyEntries);
-		return new HashSet<string> (split);;
+		return new HashSet<string> (split);
 	}
 
 	public static void addAvailableLevel(string levelId) {
