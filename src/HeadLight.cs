@@ -13,14 +13,14 @@ public class HeadLight : MonoBehaviour {
     private float startIntensivity;
     private float extraIntensity;
 
-    private Light light2;
+    private Light lightSource;
     // Use this for initialization
     void Start () {
         // Needs an object named "Snake" with a State component.
         snakeState = GameObject.Find("Snake").GetComponent<State>();
 
-        light2 = GetComponent<Light>();
-        startIntensivity = light2.intensity;
+        lightSource = GetComponent<Light>();
+        startIntensivity = lightSource.intensity;
         
         extraIntensity = startIntensivity;
     }
@@ -31,7 +31,7 @@ public class HeadLight : MonoBehaviour {
         
         // Keeps the light on the head every frame.
         transform.position = snakeState.head.transform.position;
-        light2.intensity = extraIntensity;
+        lightSource.intensity = extraIntensity;
     }
 
     void FixedUpdate ()
@@ -51,6 +51,6 @@ public class HeadLight : MonoBehaviour {
 
     public void setColor(Color col)
     {
-        light2.color = col;
+        lightSource.color = col;
     }
 }

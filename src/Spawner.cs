@@ -122,12 +122,12 @@ public class Spawner : MonoBehaviour {
 			callerVisitedCount++;
 			break;
 		}
-		GameObject gameObject = Instantiate(prefab, cell.transform.position, prefab.transform.rotation);
-		Instantiate(effectPrefab, gameObject.transform.position, effectPrefab.transform.rotation);
+		GameObject loot = Instantiate(prefab, cell.transform.position, prefab.transform.rotation);
+		Instantiate(effectPrefab, loot.transform.position, effectPrefab.transform.rotation);
 		// Loot uses the dancer prefab with its SnakeElement disabled, so it neither moves nor
 		// scores while it lies on the floor.
-		gameObject.GetComponent<SnakeElement>().enabled = false;
-		partyFloor.spawnLoot (gameObject, x, y);
+		loot.GetComponent<SnakeElement>().enabled = false;
+		partyFloor.spawnLoot (loot, x, y);
 	}
 
 	/// <summary>
