@@ -146,7 +146,8 @@ public class MoveSnake : MonoBehaviour {
 			GameObject curr = snakeState.elements[0];
 			SnakeElement elem = curr.GetComponent<SnakeElement>();
 			if(elem.targetX < partyFloor.getWidth() && elem.targetX >= 0 &&
-				elem.targetY < partyFloor.height && elem.targetY >= 0) {
+				elem.targetY < partyFloor.height && elem.targetY >= 0 &&
+				(i > 0 || getFloorFor(elem).lastElementWasThere == null)) {
 				FloorCell f = getFloorFor(elem);
 				f.lastElementWasThere = null;
 				f.turnSign = InputStacking.Direction.NONE;

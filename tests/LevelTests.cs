@@ -191,6 +191,22 @@ public class LevelTests : GameTest
         Assert.DoesNotContain("RespawnPanelText", Show());
     }
 
+    [Fact]
+    public void AfterRunningIntoItsOwnTurnTheRespawnedLineStillTurnsThere()
+    {
+        Play("Space");
+        for (int y = 4; y < 12; y++) Loot(Spawner.commonLootPrefab, 2, y);
+        Run("wait 3.1", "press right", "wait 0.34", "wait 0.34", "press up", "wait 0.34",
+            "press left", "wait 0.34", "wait 0.34", "press down", "wait 0.34");
+        Assert.Contains("RespawnPanelText: Dance on?", Show());
+        int errors = Engine.Errors;
+        Run("click Watch", "ad finished", "wait 4.1");
+        Assert.False(Line.stoped);
+        Run("wait 6");
+        Assert.Contains("LoseText: The party is over", Show());
+        Assert.Equal(errors, Engine.Errors);
+    }
+
     [Theory]
     [InlineData("click Watch", "ad skipped")]
     [InlineData("click Watch", "ad failed")]
